@@ -8,15 +8,13 @@ namespace NationalInstruments.DAQmx.SystemDesigner.Controls
     /// </summary>
     public class PhysicalValue
     {
-        private double _minimum;
-        private double _maximum;
+        private Range<double> _range;
 
         public PhysicalValue(double value, string units, double minimum, double maximum)
         {
             Value = value;
             Units = units;
-            _minimum = minimum;
-            _maximum = maximum;
+            _range = new Range<double>(minimum, maximum);
             HasValue = true;
         }
 
@@ -28,7 +26,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.Controls
 
         public Range<double> GetRange()
         {
-            return new Range<double>(_minimum, _maximum);
+            return _range;
         }
 
         /// <summary>
@@ -38,8 +36,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.Controls
         {
             Value = other.Value;
             Units = other.Units;
-            _minimum = other._minimum;
-            _maximum = other._maximum;
+            _range = other._range;
             HasValue = other.HasValue;
         }
     }
