@@ -14,6 +14,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
         private SortedSet<int> _highlightIndexes;
         private bool _editCommitted;
         private BulkEditArgs _bulkEditArgs;
+        private object _editedItem;
         public event EventHandler<DataGridItemChangedEventArgs> OnDataUpdate;
                 
         /// <summary>
@@ -164,8 +165,9 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
         }
 
         /// <summary>
-        /// The bulk edit runs after the commit finishes, when the current cell moves, and not
-        /// inside CellEditEnding. The flag is cleared first so it runs only once per commit.
+        /// The update of a single or bulk edit runs after the commit finishes, when the current cell
+        /// moves, and not inside CellEditEnding, so it sees the committed value and a cancelled edit
+        /// runs none. The flag is cleared first so it runs only once per commit.
         /// </summary>
         private void CurrentCellChangedEventHandler(object sender, EventArgs e)
         {
@@ -179,6 +181,11 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             if (_bulkEditArgs != null)
             {
                 ExecuteBulkEdit((DataGrid)sender, _bulkEditArgs);
+            }
+            else
+            {
+                OnDataUpdate?.Invoke(this, new DataGridItemChangedEventArgs((DataGrid)sender, _editedItem));
+                RefreshItem(_editedItem);
             }
         }
 
@@ -195,8 +202,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             if (dataGrid.SelectedItems.Count < 2)
             {
                 _bulkEditArgs = null;
-                OnDataUpdate?.Invoke(this, new DataGridItemChangedEventArgs(dataGrid, editedItem));
-                RefreshItem(editedItem);
+                _editedItem = editedItem;
             }
             else
             {

@@ -58,7 +58,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             cell.IsEditing = true;
             dataMapping[comboBox].SelectedIndex = comboBox.SelectedIndex;
             this.DataGridOwner.CommitEdit();
-            // Clearing the current cell raises CurrentCellChanged, which runs a pending bulk edit.
+            // Clearing the current cell raises CurrentCellChanged, which runs the pending update.
             this.DataGridOwner.CurrentCell = new DataGridCellInfo();
         }
     }
