@@ -1,4 +1,4 @@
-using System.Collections.Generic;
+using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Controls;
 using NationalInstruments.DAQmx.SystemDesigner.Controls;
@@ -10,27 +10,29 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
     {
         /// <summary>
         /// One ComboBox is cached per cell and reused as both the display and the editing element,
-        /// so the cell never swaps controls when it enters edit mode.
+        /// so the cell never swaps controls when it enters edit mode. The entries are held weakly,
+        /// so a cell that the grid discards releases its ComboBox and SelectorList.
         /// </summary>
-        private readonly IDictionary<DataGridCell, ComboBox> cellMapping;
-        private readonly IDictionary<ComboBox, SelectorList> dataMapping;
+        private readonly ConditionalWeakTable<DataGridCell, ComboBox> cellMapping;
+        private readonly ConditionalWeakTable<ComboBox, SelectorList> dataMapping;
 
         public DataGridCustomComboBoxColumn() : base()
         {
-            cellMapping = new Dictionary<DataGridCell, ComboBox>();
-            dataMapping = new Dictionary<ComboBox, SelectorList>();
+            cellMapping = new ConditionalWeakTable<DataGridCell, ComboBox>();
+            dataMapping = new ConditionalWeakTable<ComboBox, SelectorList>();
         }
 
         protected override FrameworkElement GenerateEditingElement(DataGridCell cell, object dataItem)
         {
-            return cellMapping[cell];
+            cellMapping.TryGetValue(cell, out var comboBox);
+            return comboBox;
         }
 
         protected override FrameworkElement GenerateElement(DataGridCell cell, object dataItem)
         {
-            if(cellMapping.ContainsKey(cell))
+            if(cellMapping.TryGetValue(cell, out var cachedComboBox))
             {
-                return cellMapping[cell];
+                return cachedComboBox;
             }
 
             var comboBox = new ComboBox();
@@ -44,19 +46,20 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
 
             comboBox.SelectionChanged += (s, e) => { SelectionChanged(cell);  };
 
-            cellMapping[cell] = comboBox;
-            dataMapping[comboBox] = selectorList;
+            cellMapping.Add(cell, comboBox);
+            dataMapping.Add(comboBox, selectorList);
 
             return comboBox;
         }
 
         private void SelectionChanged(DataGridCell cell)
         {
-            var comboBox = cellMapping[cell];
+            cellMapping.TryGetValue(cell, out var comboBox);
+            dataMapping.TryGetValue(comboBox, out var selectorList);
             // The cell is put into edit mode so that CommitEdit raises CellEditEnding, which
             // drives the single or bulk update.
             cell.IsEditing = true;
-            dataMapping[comboBox].SelectedIndex = comboBox.SelectedIndex;
+            selectorList.SelectedIndex = comboBox.SelectedIndex;
             this.DataGridOwner.CommitEdit();
             // Clearing the current cell raises CurrentCellChanged, which runs the pending update.
             this.DataGridOwner.CurrentCell = new DataGridCellInfo();
