@@ -137,10 +137,11 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             {
                 var itemValue = GetObjectProperty(item, path);
 
-                var type = itemValue.GetType();
-                // Custom types are copied into the existing value object in place. Other types
-                // replace the property through its setter, and read-only properties are skipped.
-                if (customColumnStrategies.ContainsKey(type))
+                var type = itemValue?.GetType();
+                // Custom types are copied into the existing value object in place. Other types, and
+                // properties that hold no value, are replaced through the setter, and read-only
+                // properties are skipped.
+                if (type != null && customColumnStrategies.ContainsKey(type))
                 {
                     customColumnStrategies[type].CopyValue(itemValue, value);
                 }
