@@ -161,6 +161,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             else
             {
                 ShowDialog();
+                closeHandler?.Invoke(userState);
             }
         }
 
