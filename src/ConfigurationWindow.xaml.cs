@@ -272,8 +272,8 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
                 var eventArg = new MouseWheelEventArgs(e.MouseDevice, e.Timestamp, e.Delta);
                 eventArg.RoutedEvent = UIElement.MouseWheelEvent;
                 eventArg.Source = sender;
-                var source = ((Control)sender).Parent as UIElement;
-                source.RaiseEvent(eventArg);
+                var parent = ((Control)sender).Parent as UIElement;
+                parent.RaiseEvent(eventArg);
             }
         }
 

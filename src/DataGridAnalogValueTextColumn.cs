@@ -124,7 +124,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             {
                 // Text that fails to parse is handed back as is, leaving it to the target
                 // property's own conversion.
-                if (!_valueFormatter.TryParse(value as string, new NationalInstruments.Controls.Primitives.ValuePresenterArgs(null, System.Globalization.CultureInfo.CurrentUICulture),  out double v))
+                if (!_valueFormatter.TryParse(value as string, new NationalInstruments.Controls.Primitives.ValuePresenterArgs(null, System.Globalization.CultureInfo.CurrentUICulture),  out double parsedValue))
                 {
                     return value;
                 }
@@ -132,7 +132,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
                 // Clamps into the range, e.g. range 0 to 10 with input 12 gives "12" becoming
                 // "10"; written with invariant culture so the source reads it regardless of UI
                 // culture.
-                return Math.Min(Math.Max(v, _valueRange.Minimum), _valueRange.Maximum).ToString(System.Globalization.CultureInfo.InvariantCulture);
+                return Math.Min(Math.Max(parsedValue, _valueRange.Minimum), _valueRange.Maximum).ToString(System.Globalization.CultureInfo.InvariantCulture);
             }
         }
     }

@@ -19,10 +19,10 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
                               CultureInfo culture)
         {
             string text = value as string;
-            var _visibleRowsRegex = new Regex(VisibleRowsLabelFormat);
+            var visibleRowsRegex = new Regex(VisibleRowsLabelFormat);
 
             // Only the first match is used; a null value would throw here.
-            Match rowsMatch = _visibleRowsRegex.Match(text);
+            Match rowsMatch = visibleRowsRegex.Match(text);
 
             if (!rowsMatch.Success)
             {
@@ -34,7 +34,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
 
             // Drops the one character just before the count, taken to be the separating space,
             // e.g. "Inputs (3 of 10 shown)" gives "Inputs".
-            string lableText = matchStartIndex > 0 ? text.Substring(0, matchStartIndex - 1) : String.Empty; //remove a space between the two strings.
+            string labelText = matchStartIndex > 0 ? text.Substring(0, matchStartIndex - 1) : String.Empty; //remove a space between the two strings.
             string visibleRowsText = text.Substring(matchStartIndex, matchLength);
 
             // This parameter returns the count part; any other parameter returns the label part.
@@ -43,7 +43,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
                 return visibleRowsText;
             }
 
-            return lableText;
+            return labelText;
         }
 
         public object ConvertBack(object value,
