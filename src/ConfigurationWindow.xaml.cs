@@ -11,7 +11,7 @@ using System.Windows.Input;
 
 namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
 {
-    public partial class ConfigurationWindow : NationalInstruments.Core.BaseWindow
+    public partial class ConfigurationWindow : BaseWindow
     {
         private readonly Func<ConfigurationWindow, Task<bool>> _tryApplyConfiguration;
         private readonly IList<EventHandler<DataGridItemChangedEventArgs>> _onDataUpdateHandlers;
@@ -232,7 +232,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
 
         private void DataGrid_SelectedCellsChanged(object sender, SelectedCellsChangedEventArgs e)
         {
-            var dataGrid = (System.Windows.Controls.DataGrid)sender;
+            var dataGrid = (DataGrid)sender;
             // A deselection (index -1) returns early; otherwise setting SelectedIndex = -1 on the
             // other grids would re-enter this handler for each of them.
             if (dataGrid.SelectedIndex < 0)
@@ -240,7 +240,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
 
             // Only one grid holds a selection at a time, so a bulk edit acts on rows of a single
             // grid.
-            var otherDataGrids = _dataGrids.Except(new System.Windows.Controls.DataGrid[] { dataGrid });
+            var otherDataGrids = _dataGrids.Except(new DataGrid[] { dataGrid });
             foreach (var otherDataGrid in otherDataGrids)
             {
                 otherDataGrid.SelectedIndex = -1;
@@ -308,7 +308,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
                 int totalRows = dataGrid.Items.Count;
 
                 int visibleRows = 0;
-                if (_dataGridExpanders[dataGrid].IsExpanded)
+                if (expander.IsExpanded)
                 {
                     for (int j = 0; j != totalRows; ++j)
                     {

@@ -116,7 +116,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             }
         }
 
-        private void ExecuteBulkEdit(System.Windows.Controls.DataGrid dataGrid, BulkEditArgs bulkEditArgs)
+        private void ExecuteBulkEdit(DataGrid dataGrid, BulkEditArgs bulkEditArgs)
         {
             if (bulkEditArgs.Column == null)
             {

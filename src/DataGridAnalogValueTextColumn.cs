@@ -20,9 +20,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             Binding columnBinding = Binding as Binding;
             // The column binding's path is read by reflection on the row item, so it must name a
             // plain property holding a PhysicalValue; a nested path or other type fails here.
-            object presenterObject = dataItem.GetType().GetProperty(columnBinding.Path.Path).GetValue(dataItem);
-
-            PhysicalValue presenter = (PhysicalValue)presenterObject;
+            PhysicalValue presenter = (PhysicalValue)dataItem.GetType().GetProperty(columnBinding.Path.Path).GetValue(dataItem);
 
             var formatter = new DoubleValueFormatter(
                 DoubleFormattingMode.CompatibleWithConversion,
@@ -56,9 +54,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             TextBlock textBlock = new TextBlock();
 
             Binding columnBinding = Binding as Binding;
-            object presenterObject = dataItem.GetType().GetProperty(columnBinding.Path.Path).GetValue(dataItem);
-
-            PhysicalValue presenter = (PhysicalValue)presenterObject;
+            PhysicalValue presenter = (PhysicalValue)dataItem.GetType().GetProperty(columnBinding.Path.Path).GetValue(dataItem);
 
             // A PhysicalValue without a value gets no binding and a disabled cell, so it can't be
             // put into edit mode.

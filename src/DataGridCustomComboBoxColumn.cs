@@ -40,8 +40,7 @@ namespace NationalInstruments.DAQmx.SystemDesigner.SctWindow
             // The SelectorList is read by reflection through the binding path, so the binding has
             // to be a Binding with a plain property path.
             var selectorList = (SelectorList) dataItem.GetType().GetProperty(binding.Path.Path).GetValue(dataItem);
-            var itemSource = selectorList.ItemsSource;
-            comboBox.ItemsSource = itemSource;
+            comboBox.ItemsSource = selectorList.ItemsSource;
             comboBox.SelectedIndex = selectorList.SelectedIndex;
 
             comboBox.SelectionChanged += (s, e) => { SelectionChanged(cell);  };
